@@ -18,6 +18,7 @@ public class EventColliderEnter : MonoBehaviour
             if (col_Tag == target)
             {
                 this.collideEvent.Invoke();
+                Store.addEnterEvent(this.gameObject.name);
             }
         }
         catch (Exception e)

@@ -21,6 +21,7 @@ public class EventColliderExit : MonoBehaviour
             {
 
                 this.collideEvent.Invoke();
+                Store.addExitEvent(this.gameObject.name);
             }
         }
         catch (Exception e)
