@@ -113,7 +113,6 @@ public static class Program
         var down = Obj("Warp1F").AddComponent<Warp1F>();
         down.obj = player;
         down.enabled = false;
-        down.ev.AddListener(() => down.enabled = false);
         Obj("Stairs").AddComponent<SceneController>();
         var ghost = Obj("Ghost");
         ghost.AddComponent<SkinnedMeshRenderer>();

@@ -273,30 +273,13 @@ namespace UnityEngine
             return v + t * q.w + Vector3.Cross(u, t);
         }
 
-        // The rotation whose forward is forward and whose up lies toward up.
+        // The rotation whose forward is forward and whose up lies toward up: yaw and pitch, then roll.
         public static Quaternion LookRotation(Vector3 forward, Vector3 up)
         {
             var f = forward.normalized;
-            var r = Vector3.Cross(up, f).normalized;
-            var u = Vector3.Cross(f, r);
-            float s, trace = r.x + u.y + f.z;
-            if (trace > 0)
-            {
-                s = (float)Math.Sqrt(trace + 1) * 2;
-                return new Quaternion((u.z - f.y) / s, (f.x - r.z) / s, (r.y - u.x) / s, s / 4);
-            }
-            if (r.x > u.y && r.x > f.z)
-            {
-                s = (float)Math.Sqrt(1 + r.x - u.y - f.z) * 2;
-                return new Quaternion(s / 4, (u.x + r.y) / s, (f.x + r.z) / s, (u.z - f.y) / s);
-            }
-            if (u.y > f.z)
-            {
-                s = (float)Math.Sqrt(1 + u.y - r.x - f.z) * 2;
-                return new Quaternion((u.x + r.y) / s, s / 4, (f.y + u.z) / s, (f.x - r.z) / s);
-            }
-            s = (float)Math.Sqrt(1 + f.z - r.x - u.y) * 2;
-            return new Quaternion((f.x + r.z) / s, (f.y + u.z) / s, s / 4, (r.y - u.x) / s);
+            var q = Euler((float)(-Math.Asin(f.y) * 180 / Math.PI), (float)(Math.Atan2(f.x, f.z) * 180 / Math.PI), 0);
+            var u = new Quaternion(-q.x, -q.y, -q.z, q.w) * up;
+            return q * Euler(0, 0, (float)(Math.Atan2(-u.x, u.y) * 180 / Math.PI));
         }
     }
 
