@@ -102,7 +102,7 @@ namespace UnityEngine
             {
                 var was = on;
                 on = value;
-                if (value && !was && this is MonoBehaviour m && m.awake && gameObject.activeInHierarchy) m.Call("OnEnable");
+                if (value && !was && this is MonoBehaviour m && m.awake && live) m.Call("OnEnable");
             }
         }
     }
@@ -189,7 +189,7 @@ namespace UnityEngine
             foreach (var r in routines.ToList()) if (routines.Contains(r) && r.frame < frame && Time.now >= r.due - 1e-5) Step(r);
             Camera.current = Camera.main;
             if (Camera.current != null)
-                foreach (var g in GameObject.all.ToList()) if (g.activeInHierarchy && g.GetComponent<Renderer>()?.enabled == true)
+                foreach (var g in GameObject.all.ToList()) if (g.GetComponent<Renderer>()?.live == true)
                     foreach (var m in g.components.OfType<MonoBehaviour>().ToList()) m.Call("OnWillRenderObject");
             Camera.current = null;
             foreach (var d in doomed.ToList()) if (Time.now >= d.due - 1e-5) { doomed.Remove(d); d.g.Kill(); }
