@@ -8,10 +8,6 @@ public class BrowserOpener : MonoBehaviour //each button to open the browser 2.0
     /// </summary>
     public string pageToOpen = "http://forum.example/game/";
 
-    public BrowserOpener()
-    {
-    }
-
     /// <summary>
     /// Wire this to the button's click event; pageToOpen is read at click time.
     /// </summary>
