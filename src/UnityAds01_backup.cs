@@ -32,7 +32,6 @@ public class UnityAds01_backup : MonoBehaviour {
     {
         // 0.1秒待つ
         yield return new WaitForSeconds(0.1f);
-        GameObject go = GameObject.Find("HintVeil");
         Debug.Log("HintVeilOff");
         // This deactivates the object this script is on, which also hides its ad button.
         gameObject.SetActive(false);
