@@ -5,10 +5,8 @@ public class TitleSelector : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		//Android版はiOSを非表示、Androidを表示
-		bool io = false;
-		bool an = true;
 		// A missing child makes FindChild return null, and this line then throws.
-		transform.FindChild ("iOS").gameObject.SetActive (io);
-		transform.FindChild ("Android").gameObject.SetActive (an);
+		transform.FindChild ("iOS").gameObject.SetActive (false);
+		transform.FindChild ("Android").gameObject.SetActive (true);
 	}
 }
