@@ -101,7 +101,7 @@ public class Store : MonoBehaviour
         }
       }
     }
-    StartCoroutine (wait (1000.0F / 10.0F));
+    StartCoroutine (wait (100.0F));
   }
 
   public void save()
