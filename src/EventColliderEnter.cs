@@ -13,7 +13,7 @@ public class EventColliderEnter : MonoBehaviour
         try
         {
             // Case-insensitive parse; a tag that is not a ColliderTag name throws and is logged.
-            var col_Tag = ((ColliderTag)Enum.Parse(typeof(ColliderTag), col.gameObject.tag, true));
+            var col_Tag = (ColliderTag)Enum.Parse(typeof(ColliderTag), col.gameObject.tag, true);
 
             if (col_Tag == target)
             {
