@@ -285,8 +285,7 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public const float PI = (float)Math.PI;
-        public const float Rad2Deg = 180f / PI;
+        public const float Rad2Deg = (float)(180 / Math.PI);
         public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
     }
 
